@@ -27,10 +27,11 @@ namespace ExpertTools.Boot.Tests
         {
             var app = new BootApp();
             var revit = new UIControlledApplication();
-            var pastaDoBoot = Path.GetDirectoryName(typeof(BootApp).Assembly.Location);
+            var contrato = Path.Combine(Path.GetDirectoryName(typeof(BootApp).Assembly.Location), BootContract.FileName);
+            File.Delete(contrato);
 
             Assert.Equal(Result.Succeeded, app.OnStartup(revit));
-            Assert.Equal("3", File.ReadAllText(Path.Combine(pastaDoBoot, BootContract.FileName)));
+            Assert.Equal("3", File.ReadAllText(contrato));
 
             var comandos = typeof(BootApp).Assembly.GetTypes()
                 .Where(t => t.Namespace == "ExpertTools.Boot.Stubs" && typeof(IExternalCommand).IsAssignableFrom(t))
