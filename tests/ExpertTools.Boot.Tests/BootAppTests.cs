@@ -15,6 +15,8 @@ namespace ExpertTools.Boot.Tests
     /// </summary>
     public class BootAppTests
     {
+        private static readonly string PastaDoBoot = Path.GetDirectoryName(typeof(BootApp).Assembly.Location);
+
         private static Result Clicar(Type tipo, out string mensagem)
         {
             mensagem = string.Empty;
@@ -27,7 +29,7 @@ namespace ExpertTools.Boot.Tests
         {
             var app = new BootApp();
             var revit = new UIControlledApplication();
-            var contrato = Path.Combine(Path.GetDirectoryName(typeof(BootApp).Assembly.Location), BootContract.FileName);
+            var contrato = Path.Combine(PastaDoBoot, BootContract.FileName);
             File.Delete(contrato);
 
             Assert.Equal(Result.Succeeded, app.OnStartup(revit));
@@ -56,8 +58,7 @@ namespace ExpertTools.Boot.Tests
                 Assert.Equal(Result.Failed, Clicar(typeof(CotaSpikeStub), out var mensagem));
                 Assert.Equal("Expert Tools nao foi carregado corretamente.", mensagem);
 
-                BootApp.HostAssembly = Assembly.LoadFrom(Path.Combine(
-                    Path.GetDirectoryName(typeof(BootApp).Assembly.Location), HostResolver.NomeDoHost));
+                BootApp.HostAssembly = Assembly.LoadFrom(Path.Combine(PastaDoBoot, HostResolver.NomeDoHost));
                 mensagem = string.Empty;
                 Assert.Equal(Result.Failed, BootStubRunner.Executar(
                     BootStubRunner.Ns + "NaoExiste", new ExternalCommandData(), ref mensagem, new ElementSet()));
