@@ -56,28 +56,28 @@ namespace ExpertTools.Boot.Stubs
     public sealed class DebugExtractTagsStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.DebugExtractTagsStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(DebugExtractTagsStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.ReadOnly)]
     public sealed class DebugExportTemplateCatalogStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.DebugExportTemplateCatalogStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(DebugExportTemplateCatalogStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.Manual)]
     public sealed class ConduitConnectInspectStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.ConduitConnectInspectStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(ConduitConnectInspectStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.Manual)]
     public sealed class ConduitConnectionProbeStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.ConduitConnectionProbeStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(ConduitConnectionProbeStub), d, ref m, e);
     }
 
 
@@ -85,27 +85,27 @@ namespace ExpertTools.Boot.Stubs
     public sealed class DebugExtractPanelsStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.DebugExtractPanelsStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(DebugExtractPanelsStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.Manual)]
     public sealed class CotaSpikeStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.CotaSpikeStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(CotaSpikeStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.Manual)]
     public sealed class ConversorTensaoSpikeStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.ConversorTensaoSpikeStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(ConversorTensaoSpikeStub), d, ref m, e);
     }
 
     [Transaction(TransactionMode.Manual)]
     public sealed class SwitchCommandsSpikeStub : IExternalCommand
     {
         public Result Execute(ExternalCommandData d, ref string m, ElementSet e) =>
-            BootStubRunner.Executar("ExpertTools.Host.Stubs.SwitchCommandsSpikeStub", d, ref m, e);
+            BootStubRunner.Executar(BootStubRunner.Ns + nameof(SwitchCommandsSpikeStub), d, ref m, e);
     }
 }
